@@ -1,0 +1,69 @@
+using UnityEngine;
+
+/// <summary>
+/// Class that controls building group with it's buttons.
+/// </summary>
+public class s_BuildGroup: MonoBehaviour
+{
+    public s_BuildButton[] buttons;
+
+    public void SaveGroup() {
+
+    }
+
+    public int GetLowestBuildingPrice() {
+        // 99999 is returned when every button is completed or the list is empty.
+        int value = 99999;
+
+        for (int i = buttons.Length, g = 0; g < i; g++) {
+            // Unlike the other methods here, null entries are not skipped.
+            if (!buttons[g].completed) {
+                int cVal = buttons[g].price;
+                if (cVal < value) {
+                    value = cVal;
+                }
+            }
+        }
+
+        return value;
+    }
+
+    /// <summary>
+    /// Null entries count as completed; an empty group is completed.
+    /// </summary>
+    public bool IsCompleted()
+    {
+        bool result = true;
+
+        for (int i = buttons.Length, g = 0; g < i; g++) {
+            if (buttons[g] != null) {
+                if (!buttons[g].completed) {
+                    result = false;
+                    break;
+                }
+            }
+        }
+
+        return result;
+    }
+
+    /// <summary>
+    /// Returns the first unfinished button, or buttons.Length when none is left.
+    /// </summary>
+    public int GetActualIndex()
+    {
+        int maxIndx = buttons.Length;
+        int actualIndex = maxIndx;
+
+        for (int i = 0; i < maxIndx; i++) {
+            if (buttons[i] != null) {
+                if (!buttons[i].completed) {
+                    actualIndex = i;
+                    break;
+                }
+            }
+        }
+
+        return actualIndex;
+    }
+}
