@@ -16,8 +16,8 @@ public class s_BuildGroup: MonoBehaviour
         int value = 99999;
 
         for (int i = buttons.Length, g = 0; g < i; g++) {
-            // Unlike the other methods here, null entries are not skipped.
-            if (!buttons[g].completed) {
+            // Null entries (killed buttons) are skipped, as in the other methods here.
+            if (buttons[g] != null && !buttons[g].completed) {
                 int cVal = buttons[g].price;
                 if (cVal < value) {
                     value = cVal;

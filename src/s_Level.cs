@@ -55,6 +55,7 @@ public class s_Level:MonoBehaviour
 
         GenerateCards();
 		RecalculateClickableObjects(true);
+        InitializeGameMusic();
 
         s_Game.instance.sDeck.StartAnim();
         s_Game.instance.sGui.ShowGui();
@@ -208,9 +209,10 @@ public class s_Level:MonoBehaviour
             int lCountCards = groups[i].cards.Count;
             for (int j = 0; j < lCountCards; j++)
             {
-                // Every card gets the same delay, because neither startAnimCardsCount nor
-                // lNumbersCount changes inside this loop.
+                // Each card starts a little after the one before it, the whole deal taking
+                // startAnimCardDelay.
                 float lDelay = ((float)startAnimCardsCount / (float)lNumbersCount) * s_Const.startAnimCardDelay;
+                startAnimCardsCount++;
 
                 groups[i].cards[j].SaveStartPos();
                 groups[i].cards[j].InitializeLevelCard();
@@ -1117,13 +1119,13 @@ public class s_Level:MonoBehaviour
     }
 
     /// <summary>
-    /// Random.Range with int bounds excludes the maximum, so the fallback is 2..13. With an open
+    /// Random.Range with int bounds excludes the maximum, so the fallback 2..15 gives 2..14. With an open
     /// simple card, the result is one step above or below that card's number, wrapping 1 to 14 and
     /// 15 to 2. For example, 14 becomes 13 or 2.
     /// </summary>
     public int GetRandomProperNum()
     {
-        int lRndNum = Random.Range(2, 14);
+        int lRndNum = Random.Range(2, 15);
 
         List<s_LevelCard> lLevelCards = GetOpenedSimpleCards(null);
         F.Shuffle(ref lLevelCards);

@@ -66,7 +66,7 @@ namespace UnityEngine
 
     public class Coroutine
     {
-        internal IEnumerator routine;
+        internal Stack<IEnumerator> routines = new Stack<IEnumerator>();
         internal object waitFor;
         internal float resumeAt;
         internal int stepFrame;
@@ -151,7 +151,7 @@ namespace UnityEngine
         public Coroutine StartCoroutine(IEnumerator iRoutine)
         {
             Coroutine lCoroutine = new Coroutine();
-            lCoroutine.routine = iRoutine;
+            lCoroutine.routines.Push(iRoutine);
             coroutines.Add(lCoroutine);
             Host.Step(lCoroutine);
             return lCoroutine;

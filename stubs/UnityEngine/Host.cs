@@ -2,6 +2,7 @@
 // One call runs one frame: that frame's input, the Starts that are due, Update, the coroutines,
 // LateUpdate, the coroutines that wait for the end of the frame, the time step and the
 // destructions left for the end of the frame.
+using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -83,6 +84,18 @@ namespace UnityEngine
                 Frame();
         }
 
+        /// <summary>
+        /// Destroys every object, as loading another scene would.
+        /// </summary>
+        public static void UnloadScene()
+        {
+            foreach (GameObject lGameObject in GameObject.all.ToArray())
+            {
+                if (lGameObject.transform.parent == null)
+                    Object.DestroyImmediate(lGameObject);
+            }
+        }
+
         public static bool busy
         {
             get
@@ -143,17 +156,32 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>
+        /// Runs the coroutine to its next yield. A yielded IEnumerator runs nested, as in Unity:
+        /// its caller goes on when it ends.
+        /// </summary>
         internal static void Step(Coroutine iCoroutine)
         {
             iCoroutine.stepFrame = frameCount;
-            if (iCoroutine.routine.MoveNext())
+            while (iCoroutine.routines.Count > 0)
             {
-                iCoroutine.waitFor = iCoroutine.routine.Current;
+                IEnumerator lRoutine = iCoroutine.routines.Peek();
+                if (!lRoutine.MoveNext())
+                {
+                    iCoroutine.routines.Pop();
+                    continue;
+                }
+                if (lRoutine.Current is IEnumerator lNested)
+                {
+                    iCoroutine.routines.Push(lNested);
+                    continue;
+                }
+                iCoroutine.waitFor = lRoutine.Current;
                 if (iCoroutine.waitFor is WaitForSeconds lSeconds)
                     iCoroutine.resumeAt = Time.time + lSeconds.seconds;
+                return;
             }
-            else
-                iCoroutine.done = true;
+            iCoroutine.done = true;
         }
     }
 }

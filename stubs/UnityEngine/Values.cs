@@ -152,7 +152,9 @@ namespace UnityEngine
 
         public static float Sin(float iValue) { return (float)Math.Sin(iValue); }
         public static float Abs(float iValue) { return Math.Abs(iValue); }
+        public static int Abs(int iValue) { return Math.Abs(iValue); }
         public static float Min(float iA, float iB) { return Math.Min(iA, iB); }
+        public static int Min(int iA, int iB) { return Math.Min(iA, iB); }
         public static float Max(float iA, float iB) { return Math.Max(iA, iB); }
 
         public static int Max(params int[] iValues)

@@ -1,0 +1,8 @@
+public enum TCardStatus
+{
+    Closed,
+    Opened,
+    DeckClosed,
+    DeckOpened,
+    WildInDeck
+}

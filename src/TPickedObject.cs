@@ -1,0 +1,11 @@
+public enum TPickedObject
+{
+    None,
+    Key,
+    Torch,
+    Fire,
+    BurningTorch,
+    Asteroid,
+    Water,
+    Scythe
+}

@@ -1,0 +1,32 @@
+using UnityEngine;
+
+/// <summary>
+/// One bonus bar of the level screen; a full bar can be spent.
+/// </summary>
+public class s_Bonus : MonoBehaviour
+{
+    public int kind = 0;
+    public float progress = 0f;
+    public Transform progressTr;
+
+    public void SetProgressInstant(float iValue)
+    {
+        progress = iValue;
+        if (progressTr != null)
+            progressTr.localScale = new Vector3(progress, 1f, 1f);
+    }
+
+    /// <summary>
+    /// Spends a full bar, in the profile too, and hands its kind to the cursor.
+    /// </summary>
+    public void Activate()
+    {
+        if (progress >= 1f)
+        {
+            SetProgressInstant(0f);
+            s_Player.saveData.data[s_Player.saveData.difficulty].bonuses[kind] = 0f;
+            s_Audio.instance.PlaySfx(s_Audio.instance.sfx.sfx_bonusActivate != null && kind < s_Audio.instance.sfx.sfx_bonusActivate.Length ? s_Audio.instance.sfx.sfx_bonusActivate[kind] : null);
+            s_Cursor.instance.PickBonus(kind);
+        }
+    }
+}

@@ -1,0 +1,79 @@
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// The building screen: its stages of build buttons; a hovered button previews its building and a
+/// click on an enabled one builds it.
+/// </summary>
+public class s_BuildingScreen : MonoBehaviour
+{
+    public static s_BuildingScreen instance = null;
+
+    public delegate void Callback();
+
+    public Color naPriceColor = Color.gray;
+    public Color defaultPriceColor = Color.white;
+    public Sprite spriteMana;
+    public Sprite spriteMana_gs;
+
+    public bool doStageAnimCheck = false;
+    public s_BuildGroup[] stages = new s_BuildGroup[0];
+    public s_Alpha sAlpha;
+
+    // Closings per second.
+    public float closeSpeed = 2f;
+
+    void Awake()
+    {
+        instance = this;
+    }
+
+    void Update()
+    {
+        foreach (s_BuildGroup lStage in stages)
+        {
+            foreach (s_BuildButton lButton in lStage.buttons)
+            {
+                if ((lButton != null) && lButton.gameObject.activeInHierarchy && lButton.isOver)
+                {
+                    lButton.PreviewUpdate(true);
+                    if (Input.GetButtonDown("Fire1") && !lButton.Disabled && !lButton.completed)
+                        lButton.Build();
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// The index of the last stage of the unbroken run of completed stages from the first, or -1.
+    /// </summary>
+    public int GetLastCompletedStage()
+    {
+        int lResult = -1;
+        for (int i = 0; i < stages.Length; i++)
+        {
+            if (!stages[i].IsCompleted())
+                break;
+            lResult = i;
+        }
+        return lResult;
+    }
+
+    /// <summary>
+    /// Fades the screen out, calls back, then switches the screen off.
+    /// </summary>
+    public IEnumerator IClose(Callback iCallback)
+    {
+        float t = 0f;
+        while (t < 1f)
+        {
+            t = Mathf.Min(1f, t + Time.deltaTime * closeSpeed);
+            if (sAlpha != null)
+                sAlpha.Alpha = 1f - t;
+            yield return null;
+        }
+
+        iCallback();
+        gameObject.SetActive(false);
+    }
+}

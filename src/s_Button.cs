@@ -1,0 +1,45 @@
+using UnityEngine;
+
+/// <summary>
+/// A button of the menus: a box of size around its position that knows when the mouse is over it.
+/// </summary>
+public class s_Button : MonoBehaviour
+{
+    public s_Caption caption;
+    public Vector2 size = new Vector2(1f, 0.5f);
+    public bool isOver = false;
+
+    public bool Disabled { get; set; }
+
+    public void Update()
+    {
+        bool lOver = Contains(Camera.main.ScreenToWorldPoint(Input.mousePosition));
+        if (lOver && !isOver)
+            s_Audio.instance.PlaySfx(s_Audio.instance.sfx.sfx_button_over);
+        isOver = lOver;
+    }
+
+    public bool Contains(Vector2 iPosition)
+    {
+        Vector3 lCenter = transform.position;
+        return (Mathf.Abs(iPosition.x - lCenter.x) <= size.x / 2f) && (Mathf.Abs(iPosition.y - lCenter.y) <= size.y / 2f);
+    }
+
+    /// <summary>
+    /// True when the mouse is over an active button under iRoot.
+    /// </summary>
+    public static bool UpdateCursor(Vector2 iMousePos, GameObject iRoot)
+    {
+        foreach (s_Button lButton in iRoot.GetComponentsInChildren<s_Button>())
+        {
+            if (lButton.gameObject.activeInHierarchy && lButton.Contains(iMousePos))
+                return true;
+        }
+        return false;
+    }
+
+    public void AssignTextData(string iText)
+    {
+        caption.AssignText(iText);
+    }
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class s_MainMenu : MonoBehaviour
+{
+    public static s_MainMenu instance = null;
+
+    // Off while a panel over it takes the input.
+    public bool updateInput = true;
+
+    void Awake()
+    {
+        instance = this;
+    }
+}
