@@ -16,28 +16,7 @@ public static class LevelScreen
     /// </summary>
     public static s_Game Build(int iLocation, int iLevel)
     {
-        Host.UnloadScene();
-
-        GameObject lCommon = new GameObject("Common");
-        lCommon.SetActive(false);
-        New("Main Camera", lCommon.transform).AddComponent<Camera>();
-        s_Common lSCommon = New("Common", lCommon.transform).AddComponent<s_Common>();
-        lSCommon.curves = new AnimationCurve[] { new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 1f)) };
-        s_Audio lAudio = New("Audio", lCommon.transform).AddComponent<s_Audio>();
-        lAudio.sfx = Sounds(lAudio.transform);
-        s_MusicAndAmbience lMusic = New("Music", lCommon.transform).AddComponent<s_MusicAndAmbience>();
-        lMusic.tracks = new AudioSource[] { New("track_0", lMusic.transform).AddComponent<AudioSource>(), New("track_1", lMusic.transform).AddComponent<AudioSource>() };
-
-        GameObject lAssets = New("Prefabs", null);
-        lAssets.SetActive(false);
-        s_Prefabs lPrefabs = New("Prefabs", lCommon.transform).AddComponent<s_Prefabs>();
-        lPrefabs.pLevelCard = CardPrefab(lAssets.transform);
-        lPrefabs.pDeckCard = lPrefabs.pLevelCard;
-        lPrefabs.pGroup = New("group", lAssets.transform);
-        lPrefabs.pGroup.AddComponent<s_Group>();
-        lPrefabs.pEffects.pHummerImpulse = New("hummerImpulse", lAssets.transform);
-        lPrefabs.pEffects.pHummerImpulse.AddComponent<s_HummerImpulse>();
-        lCommon.SetActive(true);
+        Transform lAssets = Common();
 
         GameObject lScreen = new GameObject("LevelScreen");
         lScreen.SetActive(false);
@@ -69,7 +48,38 @@ public static class LevelScreen
         return lGame;
     }
 
-    private static GameObject New(string iName, Transform iParent)
+    /// <summary>
+    /// A new scene with what every screen holds: the camera, s_Common, the sounds, the music and the
+    /// level prefabs. Prefabs live under the inactive holder that it returns.
+    /// </summary>
+    public static Transform Common()
+    {
+        Host.UnloadScene();
+
+        GameObject lCommon = new GameObject("Common");
+        lCommon.SetActive(false);
+        GameObject lAssets = New("Prefabs", null);
+        lAssets.SetActive(false);
+        New("Main Camera", lCommon.transform).AddComponent<Camera>();
+        s_Common lSCommon = New("Common", lCommon.transform).AddComponent<s_Common>();
+        lSCommon.curves = new AnimationCurve[] { new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 1f)) };
+        s_Audio lAudio = New("Audio", lCommon.transform).AddComponent<s_Audio>();
+        lAudio.sfx = Sounds(lAudio.transform);
+        s_MusicAndAmbience lMusic = New("Music", lCommon.transform).AddComponent<s_MusicAndAmbience>();
+        lMusic.tracks = new AudioSource[] { New("track_0", lMusic.transform).AddComponent<AudioSource>(), New("track_1", lMusic.transform).AddComponent<AudioSource>() };
+
+        s_Prefabs lPrefabs = New("Prefabs", lCommon.transform).AddComponent<s_Prefabs>();
+        lPrefabs.pLevelCard = CardPrefab(lAssets.transform);
+        lPrefabs.pDeckCard = lPrefabs.pLevelCard;
+        lPrefabs.pGroup = New("group", lAssets.transform);
+        lPrefabs.pGroup.AddComponent<s_Group>();
+        lPrefabs.pEffects.pHummerImpulse = New("hummerImpulse", lAssets.transform);
+        lPrefabs.pEffects.pHummerImpulse.AddComponent<s_HummerImpulse>();
+        lCommon.SetActive(true);
+        return lAssets.transform;
+    }
+
+    public static GameObject New(string iName, Transform iParent)
     {
         GameObject lObject = new GameObject(iName);
         if (iParent != null)
