@@ -131,9 +131,9 @@ public class s_WildCards : MonoBehaviour
 
     public void RemoveCard( s_LevelCard iLevCard )
     {
-        // The sibling index is used as the save-list index, so children order must match the save
-        // list order.
-        int indx = iLevCard.transform.GetSiblingIndex();
+        // The card's place in the fan is its place in the save list; its sibling index is not, as
+        // an undone board wild card is back under its group when it leaves the fan.
+        int indx = wildCards.IndexOf( iLevCard );
         s_Player.saveData.data[s_Player.saveData.difficulty].wildCards.RemoveAt( indx );
         wildCards.Remove( iLevCard );
     }

@@ -133,6 +133,12 @@ public class BoardTests
         Assert.Equal(lGame.sWildCards.transform, lWild.transform.parent);
         Assert.Equal(new[] { lWild.cardInfo.number }, s_Player.saveData.data[0].wildCards);
         Assert.Equal(14, lLevel.GetLevelCardsLeft());
+        lGame.sUndo.Undo();
+        Host.Settle();
+        Assert.Equal(lWild, Scene.Card(2, 3));
+        Assert.Equal(TCardStatus.Opened, lWild.status);
+        Assert.Empty(s_Player.saveData.data[0].wildCards);
+        Assert.Equal(0, lGame.sWildCards.GetLastIndex());
 
         lLevel.FinishLevelCardsAnim();
         Host.Settle();

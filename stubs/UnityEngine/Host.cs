@@ -1,4 +1,4 @@
-// The stand-in's own, not Unity's API: the host's part that Unity runs itself and does not show.
+// Part of the stand-in for the Unity engine, and its own, not Unity's API: the host's part that Unity runs itself and does not show.
 // One call runs one frame: that frame's input, the Starts that are due, Update, the coroutines,
 // LateUpdate, the coroutines that wait for the end of the frame, the time step and the
 // destructions left for the end of the frame.
