@@ -25,7 +25,9 @@ public class s_Bonus : MonoBehaviour
         {
             SetProgressInstant(0f);
             s_Player.saveData.data[s_Player.saveData.difficulty].bonuses[kind] = 0f;
-            s_Audio.instance.PlaySfx(s_Audio.instance.sfx.sfx_bonusActivate != null && kind < s_Audio.instance.sfx.sfx_bonusActivate.Length ? s_Audio.instance.sfx.sfx_bonusActivate[kind] : null);
+            AudioSource[] lSounds = s_Audio.instance.sfx.sfx_bonusActivate;
+            if ((lSounds != null) && (kind < lSounds.Length))
+                s_Audio.instance.PlaySfx(lSounds[kind]);
             s_Cursor.instance.PickBonus(kind);
         }
     }

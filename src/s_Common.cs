@@ -1,11 +1,5 @@
 using UnityEngine;
 
-[System.Serializable]
-public struct TCommonPrefabs
-{
-    public GameObject pNewAward;
-}
-
 /// <summary>
 /// What every screen shares: the curves, the common prefabs and the game's switches.
 /// </summary>

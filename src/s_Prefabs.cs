@@ -1,11 +1,5 @@
 using UnityEngine;
 
-[System.Serializable]
-public struct TEffectsPrefabs
-{
-    public GameObject pHummerImpulse;
-}
-
 public class s_Prefabs : MonoBehaviour
 {
     public static s_Prefabs instance = null;
