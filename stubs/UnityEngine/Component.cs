@@ -157,13 +157,6 @@ namespace UnityEngine
             return lCoroutine;
         }
 
-        public void StopAllCoroutines()
-        {
-            foreach (Coroutine lCoroutine in coroutines)
-                lCoroutine.done = true;
-            coroutines.Clear();
-        }
-
         public static void print(object iMessage)
         {
             Debug.Log(iMessage);

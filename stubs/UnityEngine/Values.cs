@@ -46,10 +46,6 @@ namespace UnityEngine
             z = iZ;
         }
 
-        public Vector3(float iX, float iY) : this(iX, iY, 0f)
-        {
-        }
-
         public static Vector3 zero { get { return new Vector3(0f, 0f, 0f); } }
         public static Vector3 one { get { return new Vector3(1f, 1f, 1f); } }
 
@@ -105,11 +101,6 @@ namespace UnityEngine
             return lResult;
         }
 
-        public static Quaternion Euler(float iX, float iY, float iZ)
-        {
-            return Euler(new Vector3(iX, iY, iZ));
-        }
-
         public Vector3 eulerAngles
         {
             get { return mEuler; }
@@ -148,14 +139,11 @@ namespace UnityEngine
 
     public static class Mathf
     {
-        public const float PI = (float)Math.PI;
-
         public static float Sin(float iValue) { return (float)Math.Sin(iValue); }
         public static float Abs(float iValue) { return Math.Abs(iValue); }
         public static int Abs(int iValue) { return Math.Abs(iValue); }
         public static float Min(float iA, float iB) { return Math.Min(iA, iB); }
         public static int Min(int iA, int iB) { return Math.Min(iA, iB); }
-        public static float Max(float iA, float iB) { return Math.Max(iA, iB); }
 
         public static int Max(params int[] iValues)
         {
