@@ -1,3 +1,4 @@
+using System.Text;
 using TMPro;
 using UnityEngine;
 
@@ -20,6 +21,31 @@ public static class BuildingScreen
         lScreen.stages = new s_BuildGroup[] { Stage(lScreen, lTown.transform, 0, 5, 10), Stage(lScreen, lTown.transform, 1, 20) };
         lScene.SetActive(true);
         return lScreen;
+    }
+
+    /// <summary>
+    /// What the building screen shows now: the mana, each button and its building, and whether
+    /// the screen is open.
+    /// </summary>
+    public static string Describe()
+    {
+        s_BuildingScreen lScreen = s_BuildingScreen.instance;
+        StringBuilder lResult = new StringBuilder();
+        lResult.AppendLine("mana: " + s_Player.saveData.data[s_Player.saveData.difficulty].mana);
+        foreach (s_BuildGroup lStage in lScreen.stages)
+        {
+            foreach (s_BuildButton lButton in lStage.buttons)
+            {
+                if (lButton == null)
+                    continue;
+                s_Building lBuilding = lButton.buildingTarget;
+                string lState = lButton.completed ? "built" : (lButton.Disabled ? "disabled" : "enabled");
+                string lShown = lBuilding.previewObj.activeSelf ? "previewed" : (lBuilding.Completed ? "built" : "not built");
+                lResult.AppendLine(lButton.name + " at " + (Vector2)lButton.transform.position + ": " + lButton.priceTxt.text + ", " + lState + "; " + lBuilding.name + ": " + lShown);
+            }
+        }
+        lResult.AppendLine("screen: " + (lScreen.gameObject.activeSelf ? "open" : "closed"));
+        return lResult.ToString();
     }
 
     private static s_BuildGroup Stage(s_BuildingScreen iScreen, Transform iTown, int iStage, params int[] iPrices)

@@ -11,7 +11,7 @@ using UnityEngine;
 public static class LevelScreen
 {
     /// <summary>
-    /// Builds the scene, loads the level into it and switches it on; the frames that follow start
+    /// Builds the scene, switches it on and loads the level into it; the frames that follow start
     /// the level.
     /// </summary>
     public static s_Game Build(int iLocation, int iLevel)
@@ -42,9 +42,12 @@ public static class LevelScreen
         lCursorLight.min = new Vector2(-5f, -4f);
         lCursorLight.max = new Vector2(5f, 4f);
         New("CheatsInput", lScreen.transform).AddComponent<s_CheatsInput>();
+        New("Spider", lScreen.transform).AddComponent<s_Spider>();
+        New("Roots", lScreen.transform).AddComponent<s_Roots>();
 
-        lLevel.Load(iLocation, iLevel);
+        // The scene's objects are awake, the spider and the roots found, before the level loads.
         lScreen.SetActive(true);
+        lLevel.Load(iLocation, iLevel);
         return lGame;
     }
 
@@ -236,6 +239,10 @@ public static class LevelScreen
         s_Cursor lCursor = s_Cursor.instance;
         if (lCursor != null)
             lResult.AppendLine("cursor: " + (Vector2)lCursor.tr.position + ", carrying: " + lCursor.picked);
+        if (s_Spider.instance.gameObject.activeSelf)
+            lResult.AppendLine("spider");
+        if (s_Roots.instance.gameObject.activeSelf)
+            lResult.AppendLine("roots");
         if (lGame.sResults.gameObject.activeSelf)
             lResult.AppendLine("results: " + lGame.sResults.stars + " stars");
         return lResult.ToString();

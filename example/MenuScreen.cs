@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Text;
 using UnityEngine;
 
 /// <summary>
@@ -29,6 +31,7 @@ public static class MenuScreen
         lBack.transform.position = new Vector3(0f, -4f, 0f);
         lAwards.backButton = lBack.AddComponent<s_Button>();
         lAwards.backButton.caption = lBack.AddComponent<s_Caption>();
+        lAwards.backButton.onClick.AddListener(lAwards.Close);
         for (int i = 0; i < 10; i++)
         {
             s_awardSlot lSlot = Slot(i, lAwards.objTr);
@@ -38,6 +41,34 @@ public static class MenuScreen
         lAwards.gameObject.SetActive(false);
         lScene.SetActive(true);
         return lAwards;
+    }
+
+    private static readonly string[] medals = { "none", "bronze", "silver", "gold" };
+
+    /// <summary>
+    /// What the menu shows now: the new-award popup while it is up, the awards panel with its
+    /// slots while it is open, and the profile's medals.
+    /// </summary>
+    public static string Describe(s_Awards iAwards)
+    {
+        StringBuilder lResult = new StringBuilder();
+        s_awardNew lPopup = Object.FindObjectOfType<s_awardNew>();
+        if (lPopup != null)
+            lResult.AppendLine("new award: " + lPopup.nameText.text + " - " + lPopup.descriptionText.text + ", " + lPopup.valueText.text + ", " + medals[System.Array.IndexOf(lPopup.pPanelSprites, lPopup.panelRend.sprite)]);
+        lResult.AppendLine("awards panel: " + (iAwards.gameObject.activeSelf ? "open" : "closed"));
+        if (iAwards.gameObject.activeSelf)
+        {
+            foreach (s_awardSlot lSlot in iAwards.GetComponentsInChildren<s_awardSlot>())
+                lResult.AppendLine("  " + lSlot.nameText.text + ": " + lSlot.valueText.text + ", " + medals[System.Array.IndexOf(lSlot.pPanelSprites, lSlot.panelSprRend.sprite)]);
+        }
+        List<string> lMedals = new List<string>();
+        for (int i = 0; i < s_Player.saveData.awards.Length; i++)
+        {
+            if (s_Player.saveData.awards[i] > 0)
+                lMedals.Add(s_TextData.awardsNames[i] + " " + medals[s_Player.saveData.awards[i]]);
+        }
+        lResult.AppendLine("medals: " + (lMedals.Count > 0 ? string.Join(", ", lMedals) : "none"));
+        return lResult.ToString();
     }
 
     private static s_Caption Caption(string iName, Transform iParent)
@@ -95,6 +126,8 @@ public static class MenuScreen
         lNew.descriptionText = Caption("description", lPrefab.transform);
         lNew.valueText = Caption("value", lPrefab.transform);
         lNew.anim = lPrefab.AddComponent<Animator>();
+        lNew.anim.clipLength = 2f;
+        lNew.anim.clipEvent = "FinishEvent";
         lNew.fxs = new ParticleSystem[3];
         for (int i = 0; i < 3; i++)
             lNew.fxs[i] = LevelScreen.New("fx_" + i, lPrefab.transform).AddComponent<ParticleSystem>();

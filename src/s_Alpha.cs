@@ -12,7 +12,8 @@ public class s_Alpha : MonoBehaviour
     private float alpha = 1f;
     private SpriteRenderer[] sprites;
     private TextMeshPro[] texts;
-    private List<float> baseAlphas = new List<float>();
+    // Each renderer's alpha from before it was first faded.
+    private Dictionary<Component, float> baseAlphas = new Dictionary<Component, float>();
 
     public float Alpha
     {
@@ -23,25 +24,23 @@ public class s_Alpha : MonoBehaviour
             {
                 sprites = GetComponentsInChildren<SpriteRenderer>(true);
                 texts = GetComponentsInChildren<TextMeshPro>(true);
-                baseAlphas.Clear();
                 foreach (SpriteRenderer lSprite in sprites)
-                    baseAlphas.Add(lSprite.color.a);
+                    baseAlphas.TryAdd(lSprite, lSprite.color.a);
                 foreach (TextMeshPro lText in texts)
-                    baseAlphas.Add(lText.color.a);
+                    baseAlphas.TryAdd(lText, lText.color.a);
                 initialized = true;
             }
 
             alpha = value;
-            int lIndex = 0;
             foreach (SpriteRenderer lSprite in sprites)
             {
                 Color lColor = lSprite.color;
-                lSprite.color = new Color(lColor.r, lColor.g, lColor.b, baseAlphas[lIndex++] * alpha);
+                lSprite.color = new Color(lColor.r, lColor.g, lColor.b, baseAlphas[lSprite] * alpha);
             }
             foreach (TextMeshPro lText in texts)
             {
                 Color lColor = lText.color;
-                lText.color = new Color(lColor.r, lColor.g, lColor.b, baseAlphas[lIndex++] * alpha);
+                lText.color = new Color(lColor.r, lColor.g, lColor.b, baseAlphas[lText] * alpha);
             }
         }
     }

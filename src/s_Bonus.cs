@@ -17,11 +17,12 @@ public class s_Bonus : MonoBehaviour
     }
 
     /// <summary>
-    /// Spends a full bar, in the profile too, and hands its kind to the cursor.
+    /// Spends a full bar, in the profile too, and hands its kind to the cursor; the asteroid's bar
+    /// stays full while the cursor carries something and can't take it.
     /// </summary>
     public void Activate()
     {
-        if (progress >= 1f)
+        if (progress >= 1f && (kind != 3 || s_Cursor.instance.picked == TPickedObject.None))
         {
             SetProgressInstant(0f);
             s_Player.saveData.data[s_Player.saveData.difficulty].bonuses[kind] = 0f;

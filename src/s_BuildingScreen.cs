@@ -23,18 +23,40 @@ public class s_BuildingScreen : MonoBehaviour
     // Closings per second.
     public float closeSpeed = 2f;
 
+    // While the screen closes, no button previews its building.
+    private bool closing = false;
+
     void Awake()
     {
         instance = this;
     }
 
-    void Update()
+    /// <summary>
+    /// The screen opens with each button brought up to date.
+    /// </summary>
+    void OnEnable()
     {
         foreach (s_BuildGroup lStage in stages)
         {
             foreach (s_BuildButton lButton in lStage.buttons)
             {
-                if ((lButton != null) && lButton.gameObject.activeInHierarchy && lButton.isOver)
+                if (lButton != null)
+                    lButton.UpdateButton();
+            }
+        }
+    }
+
+    void Update()
+    {
+        if (closing)
+            return;
+        // The mouse of this frame: the buttons' own Update may not have run yet.
+        Vector2 lMouse = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+        foreach (s_BuildGroup lStage in stages)
+        {
+            foreach (s_BuildButton lButton in lStage.buttons)
+            {
+                if ((lButton != null) && lButton.gameObject.activeInHierarchy && lButton.Contains(lMouse))
                 {
                     lButton.PreviewUpdate(true);
                     if (Input.GetButtonDown("Fire1") && !lButton.Disabled && !lButton.completed)
@@ -64,6 +86,7 @@ public class s_BuildingScreen : MonoBehaviour
     /// </summary>
     public IEnumerator IClose(Callback iCallback)
     {
+        closing = true;
         float t = 0f;
         while (t < 1f)
         {
@@ -74,6 +97,7 @@ public class s_BuildingScreen : MonoBehaviour
         }
 
         iCallback();
+        closing = false;
         gameObject.SetActive(false);
     }
 }

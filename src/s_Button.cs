@@ -1,13 +1,16 @@
 using UnityEngine;
+using UnityEngine.Events;
 
 /// <summary>
-/// A button of the menus: a box of size around its position that knows when the mouse is over it.
+/// A button of the menus: a box of size around its position that knows when the mouse is over it;
+/// a click on it, while it is not disabled, calls what the scene wired to onClick.
 /// </summary>
 public class s_Button : MonoBehaviour
 {
     public s_Caption caption;
     public Vector2 size = new Vector2(1f, 0.5f);
     public bool isOver = false;
+    public UnityEvent onClick = new UnityEvent();
 
     public bool Disabled { get; set; }
 
@@ -17,6 +20,8 @@ public class s_Button : MonoBehaviour
         if (lOver && !isOver)
             s_Audio.instance.PlaySfx(s_Audio.instance.sfx.sfx_button_over);
         isOver = lOver;
+        if (lOver && !Disabled && Input.GetButtonDown("Fire1"))
+            onClick.Invoke();
     }
 
     public bool Contains(Vector2 iPosition)

@@ -26,6 +26,8 @@ public class s_Deck : MonoBehaviour
 
         s_LevelCard lCard = lCardObj.GetComponent<s_LevelCard>();
         lCard.index = iIndex;
+        // Cards of the deck are plain cards, whatever kind the pool entry last took.
+        iCardInfo.kind = TCardKind.Default;
         lCard.AssignCardInfo(iCardInfo);
         lCard.RotateInstant(TCardStatus.DeckClosed, true);
         lCard.UpdateZ(iIndex);

@@ -411,9 +411,8 @@ public class s_Level:MonoBehaviour
     }
 
     /// <summary>
-    /// Collects the layout cards marked fixed plus the fixed deck cards. Cards taken from groups
-    /// are empty until GenerateCards fills them, so during InitializeRandomCardsInfo this yields
-    /// only deckFixedCards.
+    /// Collects the layout cards marked fixed plus the fixed deck cards. The layout cards are read
+    /// from the hierarchy, as groups' cards are empty until GenerateCards fills them.
     /// </summary>
     private List<TCardInfo> GetFixedLevelCards()
     {
@@ -423,10 +422,11 @@ public class s_Level:MonoBehaviour
 
         for (int i = 0; i < lCountGroups; i++)
         {
-            int lCountCards = groups[i].cards.Count;
+            s_LevelCard[] lCards = groups[i].GetComponentsInChildren<s_LevelCard>();
+            int lCountCards = lCards.Length;
             for (int j = 0; j < lCountCards; j++)
             {
-                s_LevelCard lLevelCard = groups[i].cards[j];
+                s_LevelCard lLevelCard = lCards[j];
                 if ((lLevelCard != null) && (lLevelCard.fixedCard))
                 {
                     lResults.Add(lLevelCard.cardInfo);

@@ -11,4 +11,9 @@ public class s_MainMenu : MonoBehaviour
     {
         instance = this;
     }
+
+    void Start()
+    {
+        s_Awards.CheckForNewAwards(null);
+    }
 }

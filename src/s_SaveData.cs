@@ -38,4 +38,18 @@ public class s_SaveData
             new BinaryFormatter().Serialize(lStream, s_Player.saveData);
         }
     }
+
+    /// <summary>
+    /// Reads the profile file into s_Player.saveData, when there is one.
+    /// </summary>
+    public static void LoadCurrentProfile()
+    {
+        if (File.Exists(ProfilePath()))
+        {
+            using (FileStream lStream = File.OpenRead(ProfilePath()))
+            {
+                s_Player.saveData = (s_SaveData)new BinaryFormatter().Deserialize(lStream);
+            }
+        }
+    }
 }

@@ -1,5 +1,3 @@
-using System.IO;
-using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 using Xunit;
 
@@ -8,7 +6,6 @@ public class AwardsTests
     private static s_Awards Menu(s_SaveData iProfile)
     {
         Scene.Prepare(iProfile);
-        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "awards-tests-" + System.Guid.NewGuid());
         s_Awards lAwards = MenuScreen.Build();
         Host.Frame();
         return lAwards;
@@ -19,12 +16,19 @@ public class AwardsTests
         return Object.FindObjectOfType<s_awardNew>();
     }
 
+    // The frames that the popup's clip plays for.
+    private static void PlayClip()
+    {
+        for (int i = 0; i <= 60; i++)
+            Host.Frame();
+    }
+
     [Fact]
     public void MedalsComeOneACheckAndTheSmallestDeckCountsDownwards()
     {
         s_SaveData lProfile = new s_SaveData();
-        lProfile.minDeckUsing = 5;
         Menu(lProfile);
+        lProfile.minDeckUsing = 5;
         for (int lMedal = 1; lMedal <= 3; lMedal++)
         {
             s_Awards.CheckForNewAwards(null);
@@ -49,14 +53,13 @@ public class AwardsTests
     }
 
     [Fact]
-    public void ANewMedalShowsItsPopupAndSavesTheProfile()
+    public void ANewMedalShowsItsPopupWhenTheMenuStartsAndSavesTheProfile()
     {
         s_SaveData lProfile = new s_SaveData();
         lProfile.maxCombo = 18;
         lProfile.data[1].stars.AddRange(new[] { 100, 60 });
         Menu(lProfile);
 
-        s_Awards.CheckForNewAwards(null);
         s_awardNew lPopup = Popup();
         Assert.Equal("NewAward", lPopup.name);
         Assert.Equal(s_Const.newAwardPosition, lPopup.transform.position);
@@ -67,21 +70,24 @@ public class AwardsTests
         Assert.Equal(lPopup.titleColors[1], lPopup.nameText.color);
         Assert.Equal(lPopup.pPanelSprites[1], lPopup.panelRend.sprite);
         Assert.Equal(150, lPopup.fxs[0].emitted);
-        using (FileStream lFile = File.OpenRead(s_SaveData.ProfilePath()))
-            Assert.Equal(1, ((s_SaveData)new BinaryFormatter().Deserialize(lFile)).awards[0]);
-
-        // Nothing more shows while the popup is up; its end lets the next one show.
-        s_Awards.CheckForNewAwards(null);
         Assert.Equal(1, lProfile.awards[0]);
+
+        // Nothing more shows while the popup is up; the end of its clip lets the next one show.
+        s_Awards.CheckForNewAwards(null);
         Assert.Same(lPopup, Popup());
-        lPopup.FinishEvent();
-        Host.Frame();
+        PlayClip();
         Assert.True(lPopup == null);
         Assert.Equal(2, lProfile.awards[0]);
-        Popup().FinishEvent();
-        Host.Frame();
+        PlayClip();
         Assert.Equal(1, lProfile.awards[1]);
         Assert.Equal("150", Popup().valueText.text);
+        PlayClip();
+        Assert.Null(Popup());
+        Assert.False(s_Common.isNewAwardNow);
+
+        s_Player.saveData = null;
+        s_SaveData.LoadCurrentProfile();
+        Assert.Equal(new[] { 2, 1 }, s_Player.saveData.awards[0..2]);
     }
 
     [Fact]
@@ -106,14 +112,35 @@ public class AwardsTests
         Assert.True(s_MainMenu.instance.updateInput);
         Assert.True(s_Map.instance.updateInput);
 
+        // Opened again, the panel shows at its full alpha; its Back button closes it.
         lAwards.Open();
         Host.Settle();
+        Assert.Equal(1f, lAwards.titleCaption.color.a);
+        Assert.Equal(1f, lAwards.backButton.caption.color.a);
+        Assert.Equal(1f, lAwards.GetComponentsInChildren<s_awardSlot>()[0].panelSprRend.color.a);
         Host.Frame(new Vector3(0f, -4f, 0f), "mouse 0");
         Host.Settle();
-        Assert.True(lAwards.gameObject.activeSelf);
+        Assert.False(lAwards.gameObject.activeSelf);
+
+        lAwards.Open();
+        Host.Settle();
         Host.Frame(new Vector3(3f, 3f, 0f), "mouse 0");
         Host.Settle();
         Assert.False(lAwards.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void TheStartOpensTheAwardsFromTheSavedProfile()
+    {
+        s_SaveData lProfile = new s_SaveData();
+        lProfile.minDeckUsing = 5;
+        string lPrinted = Scene.Run(lProfile, "awards\nmouse 0 -4 click\n", "--awards");
+
+        Assert.StartsWith("new award: Smallest deck - ", lPrinted);
+        Assert.Contains(", 20, bronze\nawards panel: closed\nmedals: Smallest deck bronze\n> awards\n", lPrinted);
+        Assert.Contains("awards panel: open\n  Mana combo: 0/10, none\n", lPrinted);
+        Assert.Contains("  Smallest deck: 5, gold\nmedals: Smallest deck bronze\n> mouse 0 -4 click\n", lPrinted);
+        Assert.EndsWith("awards panel: closed\nmedals: Smallest deck bronze\n", lPrinted);
     }
 
     [Fact]

@@ -25,8 +25,6 @@ public class BuildingsTests
         s_BuildingScreen lScreen = Screen(12);
         s_BuildButton lCheap = Button(lScreen, 0, 1);
         s_BuildButton lDear = Button(lScreen, 1, 0);
-        lCheap.UpdateButton();
-        lDear.UpdateButton();
 
         Assert.False(lCheap.Disabled);
         Assert.Equal("x10", lCheap.priceTxt.text);
@@ -38,6 +36,9 @@ public class BuildingsTests
         Assert.Equal(lScreen.spriteMana_gs, lDear.manaSprRend.sprite);
         Assert.True(!lDear.iconObj.activeSelf && lDear.iconObj_gs.activeSelf);
         Assert.False(lCheap.buildingTarget.Completed);
+        Host.Frame(lDear.transform.position, "mouse 0");
+        Assert.Equal(12, s_Player.saveData.data[1].mana);
+        Assert.False(lDear.completed);
 
         s_Common.buildingTestCompleted = true;
         lDear.testCompleted = true;
@@ -52,8 +53,6 @@ public class BuildingsTests
         Assert.False(lBuilding.buildingObj.activeSelf);
         Assert.False(lBuilding.hideObjectsOnPreview[0].activeSelf);
         Host.Frame(new Vector3(9f, 9f, 0f));
-        Assert.True(lBuilding.previewObj.activeSelf);
-        Host.Frame();
         Assert.False(lBuilding.previewObj.activeSelf);
         Assert.True(lBuilding.buildingObj.activeSelf && lBuilding.hideObjectsOnPreview[0].activeSelf);
     }
@@ -90,6 +89,37 @@ public class BuildingsTests
         Assert.Equal(5, s_Player.saveData.data[1].mana);
         Assert.True(lScreen.doStageAnimCheck);
         Assert.Equal(0, lScreen.GetLastCompletedStage());
+    }
+
+    [Fact]
+    public void AClickBuildsTheButtonUnderTheMouseAndTheBuildingShowsOnceBuilt()
+    {
+        s_BuildingScreen lScreen = Screen(12);
+        s_BuildButton lButton = Button(lScreen, 0, 0);
+        Host.Frame(lButton.transform.position);
+        Host.Frame(new Vector3(9f, 9f, 0f), "mouse 0");
+        Assert.Equal(12, s_Player.saveData.data[1].mana);
+
+        // Moved onto and clicked in one frame; the mouse stays there while the screen closes.
+        Host.Frame(lButton.transform.position, "mouse 0");
+        Assert.Equal(7, s_Player.saveData.data[1].mana);
+        Host.Settle();
+        Assert.False(lScreen.gameObject.activeSelf);
+        Assert.False(lButton.buildingTarget.previewObj.activeSelf);
+        Assert.True(lButton.buildingTarget.buildingObj.activeSelf);
+    }
+
+    [Fact]
+    public void TheStartBuildsWithTheSavedMana()
+    {
+        Assert.StartsWith("mana: 0\n", Scene.Run(null, "", "--buildings"));
+        s_SaveData lProfile = new s_SaveData();
+        lProfile.data[0].mana = 12;
+        string lPrinted = Scene.Run(lProfile, "mouse 0 0 click\n", "--buildings");
+
+        Assert.StartsWith("mana: 12\nbutton_0_0 at (-3.00, 0.00): x5, enabled; building_0_0: not built\n", lPrinted);
+        Assert.Contains("button_1_0 at (-3.00, 2.00): x20, disabled; building_1_0: not built\nscreen: open\n> mouse 0 0 click\nmana: 2\n", lPrinted);
+        Assert.EndsWith("button_0_1 at (0.00, 0.00): x10, built; building_0_1: built\nbutton_1_0 at (-3.00, 2.00): x20, disabled; building_1_0: not built\nscreen: closed\n", lPrinted);
     }
 
     [Fact]

@@ -51,6 +51,11 @@ public class CheatsTests
         Press("8");
         Assert.Equal(0f, lGame.sGui.bonuses[3].progress);
         Assert.Equal(TPickedObject.Asteroid, s_Cursor.instance.picked);
+        // With the asteroid on the cursor, a full bar 3 stays full.
+        Press("4");
+        Press("8");
+        Assert.Equal(1f, lGame.sGui.bonuses[3].progress);
+        Assert.Equal(1f, s_Player.saveData.data[0].bonuses[3]);
         Press("5");
         Assert.Equal(0f, lGame.sGui.bonuses[0].progress);
         Assert.Equal(1f, lGame.sGui.bonuses[1].progress);

@@ -86,4 +86,53 @@ public class LevelStartTests
         Assert.True(s_MusicAndAmbience.instance.tracks[1].isPlaying);
         Assert.False(s_MusicAndAmbience.instance.tracks[0].isPlaying);
     }
+
+    [Fact]
+    public void TheLevelShowsTheSpiderAndTheRootsThatItsDataNames()
+    {
+        Scene.Start();
+        Assert.DoesNotContain("spider", LevelScreen.Describe());
+        Assert.DoesNotContain("roots", LevelScreen.Describe());
+
+        s_levelData lData = Scene.Level();
+        lData.spider = true;
+        lData.roots = true;
+        Scene.Start(lData);
+        Assert.True(s_Spider.instance.gameObject.activeInHierarchy);
+        Assert.True(s_Roots.instance.gameObject.activeInHierarchy);
+        Assert.Contains("spider\nroots\n", LevelScreen.Describe());
+    }
+
+    [Fact]
+    public void TheDeckDealsPlainCardsAndNoFixedBoardCardAgain()
+    {
+        // The last board card is a key; QS and AD lie fixed on the board; the pool is dealt whole.
+        s_levelData lData = Scene.Level();
+        lData.cards[2][4].kind = TCardKind.Key;
+        lData.cards[0][1].fixedCard = true;
+        lData.cards[0][1].number = 12;
+        lData.cards[0][1].suit = 3;
+        lData.cards[1][0].fixedCard = true;
+        lData.cards[1][0].number = 14;
+        lData.cards[1][0].suit = 1;
+        lData.cardsCount = 52;
+        s_SaveData lProfile = new s_SaveData();
+        lProfile.tutorial = true;
+        s_Game lGame = Scene.Start(lData, lProfile);
+
+        Assert.Equal(12, Scene.Card(0, 1).cardInfo.number);
+        List<s_LevelCard> lDealt = new List<s_LevelCard>(lGame.sDeck.GetDeckCards());
+        lDealt.Add(lGame.sDeck.GetTopCard());
+        foreach (s_LevelCard lCard in lDealt)
+            Assert.Equal(TCardKind.Default, lCard.cardInfo.kind);
+        for (int g = 0; g < 3; g++)
+            for (int i = 0; i < 5; i++)
+                if (Scene.Card(g, i).ForNumberGeneration())
+                    lDealt.Add(Scene.Card(g, i));
+        foreach (s_LevelCard lCard in lDealt)
+        {
+            Assert.False(lCard.cardInfo.number == 12 && lCard.cardInfo.suit == 3);
+            Assert.False(lCard.cardInfo.number == 14 && lCard.cardInfo.suit == 1);
+        }
+    }
 }

@@ -1,7 +1,7 @@
 // Part of the stand-in for the Unity engine, and its own, not Unity's API: the host's part that Unity runs itself and does not show.
 // One call runs one frame: that frame's input, the Starts that are due, Update, the coroutines,
-// LateUpdate, the coroutines that wait for the end of the frame, the time step and the
-// destructions left for the end of the frame.
+// the animators, LateUpdate, the coroutines that wait for the end of the frame, the time step
+// and the destructions left for the end of the frame.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -50,6 +50,12 @@ namespace UnityEngine
                         lBehaviour.Send("Update");
                 }
                 Resume(false);
+                foreach (GameObject lGameObject in GameObject.all.ToArray())
+                {
+                    Animator lAnimator = lGameObject.GetComponent<Animator>();
+                    if (lAnimator != null && lAnimator.enabled && lGameObject.activeInHierarchy)
+                        lAnimator.Advance();
+                }
                 foreach (MonoBehaviour lBehaviour in Live())
                 {
                     if (lBehaviour.started && Runs(lBehaviour))

@@ -47,8 +47,37 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>
+    /// Plays one clip once enabled: clipLength seconds after it is enabled, it calls clipEvent, the
+    /// event at the clip's end, on the scripts of its object, as Unity calls an animation event. A
+    /// copy plays its clip from the start. With no length it plays nothing.
+    /// </summary>
     public class Animator : Behaviour
     {
+        public float clipLength = 0f;
+        public string clipEvent;
+        private float played = 0f;
+
+        internal override void Reset(GameObject iGameObject)
+        {
+            base.Reset(iGameObject);
+            played = 0f;
+        }
+
+        internal void Advance()
+        {
+            if (played >= clipLength)
+                return;
+            played += Time.deltaTime;
+            if (played >= clipLength && clipEvent != null)
+            {
+                foreach (Component lComponent in gameObject.components.ToArray())
+                {
+                    if (lComponent is MonoBehaviour lBehaviour)
+                        lBehaviour.Send(clipEvent);
+                }
+            }
+        }
     }
 
     public class ParticleSystem : Component
