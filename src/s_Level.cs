@@ -64,7 +64,7 @@ public class s_Level:MonoBehaviour
     /// <summary>
     /// Fills randomCardsInfo from a shuffled 52-card pool: 4 suits (0..3) times 13 numbers (2..14).
     /// When the tutorial or fixedCardsAlways is on, the first pass through the pool skips cards
-    /// equal to a fixed card. The result can then hold fewer than iCount entries.
+    /// equal to a fixed card without counting them, so the result holds iCount entries.
     /// </summary>
     private void InitializeRandomCardsInfo(int iCount)
     {
@@ -98,7 +98,7 @@ public class s_Level:MonoBehaviour
         randomCardsInfo.Clear();
         F.Shuffle(ref lCardsInfo);
         int lIndex = 0;
-        for (int i = 0; i < iCount; i++)
+        while (randomCardsInfo.Count < iCount)
         {
             // Equality here means same number and suit (IsInList). A fixed card is skipped so it
             // is not dealt twice, but only while the pool is on its first pass.
@@ -158,7 +158,7 @@ public class s_Level:MonoBehaviour
                 groups[k].cards.Add(lCards[i]);
 
                 // Wraps to the start when the random pool is shorter than the number of cards
-                // dealt. This happens when fixed cards were skipped.
+                // dealt, which happens when the layout takes more than cardsCount.
                 if (lRandomCardIndex > randomCardsInfo.Count - 1)
                     lRandomCardIndex = 0;
 

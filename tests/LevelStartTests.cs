@@ -104,9 +104,10 @@ public class LevelStartTests
     }
 
     [Fact]
-    public void TheDeckDealsPlainCardsAndNoFixedBoardCardAgain()
+    public void TheDeckDealsPlainCardsAndNoCardTwiceWhenFixedCardsAreSkipped()
     {
-        // The last board card is a key; QS and AD lie fixed on the board; the pool is dealt whole.
+        // The last board card is a key; QS and AD lie fixed on the board and 7 and 8 end the
+        // deck; the other 48 cards fill cardsCount on the pool's first pass.
         s_levelData lData = Scene.Level();
         lData.cards[2][4].kind = TCardKind.Key;
         lData.cards[0][1].fixedCard = true;
@@ -115,7 +116,7 @@ public class LevelStartTests
         lData.cards[1][0].fixedCard = true;
         lData.cards[1][0].number = 14;
         lData.cards[1][0].suit = 1;
-        lData.cardsCount = 52;
+        lData.cardsCount = 48;
         s_SaveData lProfile = new s_SaveData();
         lProfile.tutorial = true;
         s_Game lGame = Scene.Start(lData, lProfile);
@@ -129,10 +130,9 @@ public class LevelStartTests
             for (int i = 0; i < 5; i++)
                 if (Scene.Card(g, i).ForNumberGeneration())
                     lDealt.Add(Scene.Card(g, i));
+        HashSet<int> lCards = new HashSet<int> { 12 * 4 + 3, 14 * 4 + 1 };
         foreach (s_LevelCard lCard in lDealt)
-        {
-            Assert.False(lCard.cardInfo.number == 12 && lCard.cardInfo.suit == 3);
-            Assert.False(lCard.cardInfo.number == 14 && lCard.cardInfo.suit == 1);
-        }
+            Assert.True(lCards.Add(lCard.cardInfo.number * 4 + lCard.cardInfo.suit));
+        Assert.Equal(48, lDealt.Count);
     }
 }
