@@ -16,7 +16,7 @@ public static class LevelScreen
     /// </summary>
     public static s_Game Build(int iLocation, int iLevel)
     {
-        Transform lAssets = Common();
+        Common();
 
         GameObject lScreen = new GameObject("LevelScreen");
         lScreen.SetActive(false);
