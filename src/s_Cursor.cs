@@ -189,7 +189,8 @@ public class s_Cursor : MonoBehaviour
 
     private bool isConnectingTorchAndFire(s_LevelCard iCard)
     {
-        if(savedCard!=null)
+        // A burning torch already holds both cards of its pair.
+        if(savedCard!=null && savedCard_additional==null)
         {
             if(iCard.cardInfo.kind==TCardKind.Torch && savedCard.cardInfo.kind==TCardKind.Fire)
                 return true;

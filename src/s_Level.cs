@@ -1090,8 +1090,8 @@ public class s_Level:MonoBehaviour
         List<s_LevelCard> lResults = GetAllSimpleCards();
         lResults.AddRange(s_Game.instance.sDeck.GetDeckCards());
         s_LevelCard lTopCard = s_Game.instance.sDeck.GetTopCard();
-        // A deck top card with number 15 is left out of the shuffle set.
-        if (lTopCard.cardInfo.number != 15)
+        // No open pile, or a deck top card with number 15, adds nothing to the shuffle set.
+        if (lTopCard != null && lTopCard.cardInfo.number != 15)
             lResults.Add(lTopCard);
         return lResults;
     }

@@ -67,9 +67,10 @@ public class s_Undo : MonoBehaviour
                 {//roll back move
                     s_LevelCard sLevCard = undo[cartCount-1].sLevCard;
 
-                    // A destroyed or still-animating card leaves the entry in place so the same
-                    // undo can be retried later.
-                    if(sLevCard!=null && !sLevCard.isAnimating)
+                    // A destroyed or still-animating card, or a wild card's entry while the fan
+                    // animates, leaves the entry in place so the same undo can be retried later.
+                    if(sLevCard!=null && !sLevCard.isAnimating
+                        && !(undo[cartCount-1].status==TCardStatus.WildInDeck && s_Game.instance.sWildCards.isWildAnimationNow))
                     {
                             s_Game.instance.combo = undo[cartCount-1].combo;
                             s_Game.instance.sGui.comboCaption.text = s_Game.instance.combo.ToString();

@@ -167,5 +167,7 @@ public class BoardTests
         lGame.sDeck.topCards.Clear();
         lLevel.CheckForSkipedMove();
         Assert.False(Scene.Card(0, 4).isAnimating);
+        // With no open pile, the shuffle takes the board's simple cards and the deck.
+        Assert.Equal(lLevel.GetAllSimpleCards().Count + lGame.sDeck.GetDeckCards().Count, lLevel.GetCardsForShuffle().Count);
     }
 }

@@ -49,6 +49,12 @@ public class CursorTests
         Assert.Equal(TPickedObject.BurningTorch, lCursor.picked);
         Assert.True(lCursor.pickedBurningTorch.gameObject.activeSelf);
         Assert.False(lCursor.pickedTorchTr.gameObject.activeSelf);
+        // A burning torch takes no second torch.
+        s_LevelCard lSecondTorch = Scene.Card(2, 4);
+        lSecondTorch.cardInfo.kind = TCardKind.Torch;
+        lCursor.Pick(lSecondTorch);
+        Assert.True(lSecondTorch.gameObject.activeSelf);
+        Assert.Equal(lTorch, lCursor.savedCard_additional);
         for (int i = 0; i < 10; i++)
         {
             Host.Frame();

@@ -43,6 +43,11 @@ public class UndoTests
         lWild.status = TCardStatus.DeckOpened;
         lGame.sDeck.topCards.Add(lWild);
         lGame.sWildCards.GroupCardsLeft();
+        // While the fan packs itself again, the wild card's undo waits and changes nothing.
+        lGame.sUndo.Undo();
+        Assert.Equal(TCardStatus.DeckOpened, lWild.status);
+        Assert.Equal(lGame.sDeck.transform, lWild.transform.parent);
+        Assert.Equal(3, lGame.undosLeft);
         Host.Settle();
         Assert.Equal(new[] { 6 }, lProfile.data[0].wildCards);
 
