@@ -62,8 +62,8 @@ public class s_Cursor : MonoBehaviour
 	void Update () 
 	{
         // Converts the screen mouse position to world space on the main camera; z is dropped.
-        mPos = (Vector2) Camera.main.ScreenToWorldPoint (Input.mousePosition);
-        UpdatePosition ((Vector3) mPos);
+        mPos = Camera.main.ScreenToWorldPoint (Input.mousePosition);
+        UpdatePosition (mPos);
 	}
 
     // ===========================================

@@ -25,7 +25,7 @@ public class s_CursorLight : MonoBehaviour
     void Update ()
     {
         // Clamps the light to the min..max box so it stays over the board.
-        v = (Vector2) Camera.main.ScreenToWorldPoint (Input.mousePosition);
+        v = Camera.main.ScreenToWorldPoint (Input.mousePosition);
 
         if (v.x > max.x)
         {

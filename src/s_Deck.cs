@@ -19,7 +19,7 @@ public class s_Deck : MonoBehaviour
 
     public void CreateCard(TCardInfo iCardInfo, int iIndex)
     {
-        GameObject lCardObj = (GameObject)Instantiate(s_Prefabs.instance.pDeckCard, transform.position, Quaternion.identity);
+        GameObject lCardObj = Instantiate(s_Prefabs.instance.pDeckCard, transform.position, Quaternion.identity);
         lCardObj.name = "deckCard";
         lCardObj.transform.parent = transform;
         lCardObj.transform.localPosition = deckOffset + cardStep * iIndex;

@@ -211,7 +211,7 @@ public class s_Level:MonoBehaviour
             {
                 // Each card starts a little after the one before it, the whole deal taking
                 // startAnimCardDelay.
-                float lDelay = ((float)startAnimCardsCount / (float)lNumbersCount) * s_Const.startAnimCardDelay;
+                float lDelay = ((float)startAnimCardsCount / lNumbersCount) * s_Const.startAnimCardDelay;
                 startAnimCardsCount++;
 
                 groups[i].cards[j].SaveStartPos();
@@ -795,7 +795,7 @@ public class s_Level:MonoBehaviour
 
     public void AttackWallCards(s_LevelCard hummerCard)
     {
-        GameObject lHummerImpulse = (GameObject)Object.Instantiate(s_Prefabs.instance.pEffects.pHummerImpulse, hummerCard.transform.position, Quaternion.identity);
+        GameObject lHummerImpulse = Object.Instantiate(s_Prefabs.instance.pEffects.pHummerImpulse, hummerCard.transform.position, Quaternion.identity);
         s_HummerImpulse lHummerImpulseScr = lHummerImpulse.GetComponent<s_HummerImpulse>();
         lHummerImpulseScr.StartImpulse();
     }
@@ -1344,7 +1344,7 @@ public class s_Level:MonoBehaviour
         for (int i = 0; i < lCountGroups; i++)
         {
             
-            GameObject lGroup = (GameObject)Object.Instantiate(lPrefabs.pGroup, new Vector3(0, 0, 0), Quaternion.identity);
+            GameObject lGroup = Object.Instantiate(lPrefabs.pGroup, new Vector3(0, 0, 0), Quaternion.identity);
 
             Transform lGroupTr = lGroup.transform;
             lGroupTr.name = "group_" + i;
@@ -1359,7 +1359,7 @@ public class s_Level:MonoBehaviour
             {
                 s_cardData lCard = iData.cards[i][j];
 
-                GameObject lLevelCard = (GameObject)Object.Instantiate(lPrefabs.pLevelCard, lCard.position.vector, Quaternion.identity);
+                GameObject lLevelCard = Object.Instantiate(lPrefabs.pLevelCard, lCard.position.vector, Quaternion.identity);
                 Transform lLevelCardTr = lLevelCard.transform;
 				if (s_Common.editorMode)
 				{

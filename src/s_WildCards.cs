@@ -48,7 +48,7 @@ public class s_WildCards : MonoBehaviour
         Vector3 rot = GetRotationFor( iIndex );
         s_Prefabs sPrefabs = s_Prefabs.instance;
 
-        GameObject card = Instantiate( sPrefabs.pDeckCard, transform.position, Quaternion.identity ) as GameObject;
+        GameObject card = Instantiate( sPrefabs.pDeckCard, transform.position, Quaternion.identity );
         s_LevelCard lCard = card.GetComponent<s_LevelCard>();
         card.transform.parent = transform;
         card.transform.localPosition = pos;

@@ -139,7 +139,7 @@ public class s_awardSlot: MonoBehaviour
     void OnEnable() {
         UpdateAwardValue();
 
-        float percent = (float)awardValue / (float)s_Awards.values[awardIndex, 2];
+        float percent = (float)awardValue / s_Awards.values[awardIndex, 2];
         if (awardIndex == 9) { // minDeck
             int s1 = s_Awards.values[awardIndex, 0];
             int s2 = s_Awards.values[awardIndex, 2];
