@@ -1272,7 +1272,6 @@ public class s_Level:MonoBehaviour
         TextAsset lFilePart = Resources.Load(lFilePath) as TextAsset;
         
         Stream lFileStream = new System.IO.MemoryStream(lFilePart.bytes);
-        BinaryReader lReader = new BinaryReader(lFileStream);
 
         BinaryFormatter lBinFormatter = new BinaryFormatter();
 
@@ -1470,8 +1469,6 @@ public class s_Level:MonoBehaviour
             if (child.parent == tr)
                 lResult.Add(child.gameObject);
         }
-
-        int lCount = lResult.Count;
 
         foreach (GameObject child in lResult)
         {

@@ -113,20 +113,17 @@ public class s_WildCards : MonoBehaviour
     {
         // The slot after the last occupied one, in world space, is where the next added card will
         // land.
-        int indx = wildCards.Count;
-        return transform.position + GetPositionFor( indx );
+        return transform.position + GetPositionFor( wildCards.Count );
     }
 
     public Vector3 GetLastRotation()
     {
-        int indx = wildCards.Count;
-        return transform.eulerAngles + GetRotationFor( indx );
+        return transform.eulerAngles + GetRotationFor( wildCards.Count );
     }
 
     public int GetLastIndex()
     {
-        int wildLeft = wildCards.Count;
-        return wildLeft;
+        return wildCards.Count;
     }
 
     public void RemoveCard( s_LevelCard iLevCard )

@@ -33,7 +33,6 @@ public class s_awardNew : MonoBehaviour
 
         awardIndex = iAward;
         medalIndex = iMedal;
-        int intValue = s_Awards.GetAwardValue( awardIndex );
         value = iValue;
 
         panelRend.sprite = pPanelSprites[medalIndex];
