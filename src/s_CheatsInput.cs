@@ -26,10 +26,10 @@ public class s_CheatsInput : MonoBehaviour
             {
                 // Opens results with 3 minus the cards left, clamped at 0. With 1 card left that
                 // gives 2, and with 5 left it gives 0.
-                int aCount = 3 - s_Level.instance.GetLevelCardsLeft();
-                if(aCount<0)
-                    aCount = 0;
-                s_Game.instance.sResults.Open( aCount );
+                int stars = 3 - s_Level.instance.GetLevelCardsLeft();
+                if(stars<0)
+                    stars = 0;
+                s_Game.instance.sResults.Open( stars );
             }
 
             if(Input.GetKeyDown( "t" ))

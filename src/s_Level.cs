@@ -168,9 +168,9 @@ public class s_Level:MonoBehaviour
                 // TCardInfo is copied out, changed and written back because a value copy from a
                 // List cannot be changed in place. The layout card's kind overrides the kind of
                 // the pooled entry, and the entry is then assigned to the card.
-                TCardInfo lFrozenCardInfo = randomCardsInfo[lRandomCardIndex];
-                lFrozenCardInfo.kind = groups[k].cards[i].cardInfo.kind;
-                randomCardsInfo[lRandomCardIndex] = lFrozenCardInfo;
+                TCardInfo lRandomCardInfo = randomCardsInfo[lRandomCardIndex];
+                lRandomCardInfo.kind = groups[k].cards[i].cardInfo.kind;
+                randomCardsInfo[lRandomCardIndex] = lRandomCardInfo;
 
 				// Only the last child of a group starts clickable, and its index is 0. index
 				// counts down from the top, while indexInGroup counts up from the bottom.
@@ -1189,8 +1189,8 @@ public class s_Level:MonoBehaviour
     
     public void RestoreWrappedCards(List<TUndoWrappedCard> iWrappedCards)
     {
-        int lCountBlockedCards = iWrappedCards.Count;
-        for (int i = 0; i < lCountBlockedCards; i++)
+        int lCountWrappedCards = iWrappedCards.Count;
+        for (int i = 0; i < lCountWrappedCards; i++)
         {
             int lGroupIndex = iWrappedCards[i].group;
             int lCardIndex = iWrappedCards[i].index;

@@ -62,28 +62,28 @@ public class s_Undo : MonoBehaviour
         {
             if(!s_Spider.isSpiderAnimNow()&&!s_Roots.isRootsAnimNow())
             {
-                int cartCount = undo.Count;
-                if(cartCount>0)
+                int movesCount = undo.Count;
+                if(movesCount>0)
                 {//roll back move
-                    s_LevelCard sLevCard = undo[cartCount-1].sLevCard;
+                    s_LevelCard sLevCard = undo[movesCount-1].sLevCard;
 
                     // A destroyed or still-animating card, or a wild card's entry while the fan
                     // animates, leaves the entry in place so the same undo can be retried later.
                     if(sLevCard!=null && !sLevCard.isAnimating
-                        && !(undo[cartCount-1].status==TCardStatus.WildInDeck && s_Game.instance.sWildCards.isWildAnimationNow))
+                        && !(undo[movesCount-1].status==TCardStatus.WildInDeck && s_Game.instance.sWildCards.isWildAnimationNow))
                     {
-                            s_Game.instance.combo = undo[cartCount-1].combo;
+                            s_Game.instance.combo = undo[movesCount-1].combo;
                             s_Game.instance.sGui.comboCaption.text = s_Game.instance.combo.ToString();
-                            s_Game.instance.multiplier = undo[cartCount-1].multiplier;
+                            s_Game.instance.multiplier = undo[movesCount-1].multiplier;
                             s_Game.instance.sGui.multiplierCaption.text = s_Game.instance.multiplier.ToString( "N1" );
-                            sLevCard.status = undo[cartCount-1].status;
+                            sLevCard.status = undo[movesCount-1].status;
 
                             // The parent is restored before looking up s_Group, so the branch
                             // below is chosen by where the card originally lived.
-                            sLevCard.transform.parent = undo[cartCount-1].parent;
+                            sLevCard.transform.parent = undo[movesCount-1].parent;
 
-                            sLevCard.cardInfo.locked = undo[cartCount-1].locked;
-                            sLevCard.cardInfo.armor = undo[cartCount-1].armor;
+                            sLevCard.cardInfo.locked = undo[movesCount-1].locked;
+                            sLevCard.cardInfo.armor = undo[movesCount-1].armor;
 
                             if(sLevCard.cardInfo.locked>0)
                             {
@@ -91,7 +91,7 @@ public class s_Undo : MonoBehaviour
                                 anim.Play( "card_locked_idle_0" );
                             }
 
-                            sLevCard.cardInfo.burned = undo[cartCount-1].burned;
+                            sLevCard.cardInfo.burned = undo[movesCount-1].burned;
 
                             if(sLevCard.cardInfo.burned)
                             {
@@ -103,20 +103,20 @@ public class s_Undo : MonoBehaviour
 
                             // A card-changer undo only rewrites the top deck card. The freeze flag
                             // is cleared around UpdateCard and then put back as it was.
-                            if(undo[cartCount-1].cardChanger)
+                            if(undo[movesCount-1].cardChanger)
                             {
                                 s_LevelCard cc_sLevCard = s_Game.instance.sDeck.GetTopCard();
                                 if(cc_sLevCard!=null)
                                 {
-                                    bool ch_free = cc_sLevCard.cardInfo.freezed;
+                                    bool cc_freezed = cc_sLevCard.cardInfo.freezed;
                                     cc_sLevCard.cardInfo.freezed = false;
-                                    cc_sLevCard.cardInfo.number = undo[cartCount-1].cc_number;
-                                    cc_sLevCard.cardInfo.suit = undo[cartCount-1].cc_suit;
+                                    cc_sLevCard.cardInfo.number = undo[movesCount-1].cc_number;
+                                    cc_sLevCard.cardInfo.suit = undo[movesCount-1].cc_suit;
                                     cc_sLevCard.cardInfo.kind = TCardKind.Default;
                                     cc_sLevCard.UpdateCard();
-                                    cc_sLevCard.cardInfo.freezed = ch_free;
+                                    cc_sLevCard.cardInfo.freezed = cc_freezed;
 
-                                    undo.RemoveAt(cartCount-1);
+                                    undo.RemoveAt(movesCount-1);
 
                                     // Refills the first bonus to full, both in save data and on
                                     // its GUI bar.
@@ -135,9 +135,9 @@ public class s_Undo : MonoBehaviour
                             {
                                 // Locked or burned cards, and cards that are now blocked, are not
                                 // re-added to the group.
-                                if(undo[cartCount-1].locked<=0&&!sLevCard.isBlocked())
+                                if(undo[movesCount-1].locked<=0&&!sLevCard.isBlocked())
                                 {
-                                    if(!undo[cartCount-1].burned)
+                                    if(!undo[movesCount-1].burned)
                                     {
                                         sGroup.AddCard( sLevCard );
                                     }
@@ -145,26 +145,26 @@ public class s_Undo : MonoBehaviour
 
                                 // The level sets are restored after AddCard so the snapshot wins
                                 // over anything AddCard recomputed.
-                                s_Level.instance.RestoreBlockedCards( undo[cartCount-1].blockedCards );
-                                s_Level.instance.RestoreArmoredCards( undo[cartCount-1].armoredCards );
-                                s_Level.instance.RestoreWrappedCards( undo[cartCount-1].wrappedCards );
+                                s_Level.instance.RestoreBlockedCards( undo[movesCount-1].blockedCards );
+                                s_Level.instance.RestoreArmoredCards( undo[movesCount-1].armoredCards );
+                                s_Level.instance.RestoreWrappedCards( undo[movesCount-1].wrappedCards );
 
                                 // Only plain cards get the animated return. Locked, burned, torch
                                 // and fire cards are shown instantly.
-                                if(undo[cartCount-1].locked<=0&&!undo[cartCount-1].burned
+                                if(undo[movesCount-1].locked<=0&&!undo[movesCount-1].burned
                                     &&(sLevCard.cardInfo.kind!=TCardKind.Torch)&&(sLevCard.cardInfo.kind!=TCardKind.Fire) )
                                 {
-                                    StartCoroutine( sLevCard.IUndoLevelCard( undo[cartCount-1] ) );
+                                    StartCoroutine( sLevCard.IUndoLevelCard( undo[movesCount-1] ) );
                                 }
                                 else
                                 {
-                                    if(undo[cartCount-1].locked>0||undo[cartCount-1].burned)
+                                    if(undo[movesCount-1].locked>0||undo[movesCount-1].burned)
                                     {
                                         sLevCard.UpdateCard();
-                                        if(undo[cartCount-1].savedCard!=null)
+                                        if(undo[movesCount-1].savedCard!=null)
                                         {
-                                            undo[cartCount-1].savedCard.gameObject.SetActive( true );
-                                            undo[cartCount-1].savedCard.status = TCardStatus.Opened;
+                                            undo[movesCount-1].savedCard.gameObject.SetActive( true );
+                                            undo[movesCount-1].savedCard.status = TCardStatus.Opened;
                                         }
                                     }
                                     else if(sLevCard.cardInfo.kind==TCardKind.Torch || sLevCard.cardInfo.kind==TCardKind.Fire)
@@ -172,10 +172,10 @@ public class s_Undo : MonoBehaviour
                                         sLevCard.gameObject.SetActive( true );
                                         sLevCard.status = TCardStatus.Opened;
                                         sLevCard.UpdateCard ();
-                                        if(undo[cartCount-1].savedCard!=null)
+                                        if(undo[movesCount-1].savedCard!=null)
                                         {
-                                            undo[cartCount-1].savedCard.gameObject.SetActive( true );
-                                            undo[cartCount-1].savedCard.status = TCardStatus.Opened;
+                                            undo[movesCount-1].savedCard.gameObject.SetActive( true );
+                                            undo[movesCount-1].savedCard.status = TCardStatus.Opened;
                                         }
                                         if(s_Spider.instance!=null)
                                         {
@@ -209,7 +209,7 @@ public class s_Undo : MonoBehaviour
                                 // The entry is removed only after the undo has fully succeeded,
                                 // and each successful undo uses one undo charge.
                                 s_Level.instance.RecalculateClickableObjects( false );
-                                undo.RemoveAt( cartCount-1 );
+                                undo.RemoveAt( movesCount-1 );
 
                                 s_Game.instance.undosLeft--;
                                 s_Game.instance.sGui.SetUndoButtonCaption( s_Game.instance.undosLeft );
@@ -224,12 +224,12 @@ public class s_Undo : MonoBehaviour
                                     s_Game.instance.sGui.ButtonFade( s_Game.instance.sGui.finishButton, false, 1.5f );
                                 }
                                 s_Game.instance.sDeck.AddToDeck( sLevCard );
-                                StartCoroutine( sLevCard.IUndoDeckCard( undo[cartCount-1] ) );
+                                StartCoroutine( sLevCard.IUndoDeckCard( undo[movesCount-1] ) );
 
                                 s_Game.instance.sDeck.RemoveFromTop( sLevCard );
                                 s_Level.instance.RecalculateClickableObjects( false );
                                 s_Game.instance.sDeck.SortTopDeck();
-                                undo.RemoveAt( cartCount-1 );
+                                undo.RemoveAt( movesCount-1 );
 
                                 s_Game.instance.undosLeft--;
                                 s_Game.instance.sGui.SetUndoButtonCaption( s_Game.instance.undosLeft );
@@ -241,13 +241,13 @@ public class s_Undo : MonoBehaviour
                             {
                                 // The target slot is taken before AddToDeck, so the slot equals
                                 // the count of wild cards before this card is added.
-                                StartCoroutine( sLevCard.IUndoWildCard( undo[cartCount-1], s_Game.instance.sWildCards.GetLastPosition(), s_Game.instance.sWildCards.GetLastRotation() ) );
+                                StartCoroutine( sLevCard.IUndoWildCard( undo[movesCount-1], s_Game.instance.sWildCards.GetLastPosition(), s_Game.instance.sWildCards.GetLastRotation() ) );
                                 s_Game.instance.sWildCards.AddToDeck( sLevCard );
                                 s_Game.instance.sDeck.RemoveFromTop( sLevCard );
                                 s_Level.instance.RecalculateClickableObjects( false );
                                 s_Game.instance.sDeck.SortTopDeck();
 
-                                undo.RemoveAt( cartCount-1 );
+                                undo.RemoveAt( movesCount-1 );
 
                                 s_Game.instance.undosLeft--;
                                 s_Game.instance.sGui.SetUndoButtonCaption( s_Game.instance.undosLeft );

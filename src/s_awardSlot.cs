@@ -50,12 +50,12 @@ public class s_awardSlot: MonoBehaviour
             // wide centred at 0; e.g. 150/500 puts the Stars bronze at 0.3.
             float percent = s_Awards.values[awardIndex, i] / (float)s_Awards.values[awardIndex, 2];
             if (awardIndex == 9) {
-                int s1 = s_Awards.values[awardIndex, i];
-                int s2 = s_Awards.values[awardIndex, 0];
-                int s3 = s_Awards.values[awardIndex, 2];
-                // For award 9 this is 1 - s1/20 + 7/20; bronze 20 gives 0.35 and silver 14 gives
-                // 0.65.
-                percent = 1f - s1 / (float)s2 + (s3 / (float)s2);
+                int medalValue = s_Awards.values[awardIndex, i];
+                int bronzeValue = s_Awards.values[awardIndex, 0];
+                int goldValue = s_Awards.values[awardIndex, 2];
+                // For award 9 this is 1 - medalValue/20 + 7/20; bronze 20 gives 0.35 and silver 14
+                // gives 0.65.
+                percent = 1f - medalValue / (float)bronzeValue + (goldValue / (float)bronzeValue);
             }
             Vector3 lp = medalsTr[i].localPosition;
             medalsTr[i].localPosition = new Vector3(-1.085f + (percent * 2.17f), lp.y, lp.z);
@@ -141,11 +141,11 @@ public class s_awardSlot: MonoBehaviour
 
         float percent = (float)awardValue / s_Awards.values[awardIndex, 2];
         if (awardIndex == 9) { // minDeck
-            int s1 = s_Awards.values[awardIndex, 0];
-            int s2 = s_Awards.values[awardIndex, 2];
+            int bronzeValue = s_Awards.values[awardIndex, 0];
+            int goldValue = s_Awards.values[awardIndex, 2];
             // Same mapping as the medal markers: a deck of 20 fills 0.35, 7 fills 1.0, and
             // anything below 7 is clamped.
-            percent = 1f - awardValue / (float)s1 + (s2 / (float)s1);
+            percent = 1f - awardValue / (float)bronzeValue + (goldValue / (float)bronzeValue);
         }
         if (percent > 1) {
             percent = 1;
