@@ -164,10 +164,10 @@ public class s_Awards: MonoBehaviour
         backButton.AssignTextData(s_TextData.awards_buttonBack);
         // Text arrays are indexed by the same award index, so they need at least as many entries
         // as awardsNames.
-        for (int i = awardsNames.Length, g = 0; g < i; g++)
+        for (int count = awardsNames.Length, i = 0; i < count; i++)
         {
-            awardsNames[g].AssignText(s_TextData.awardsNames[g]);
-            awardsDescriptions[g].AssignText(s_TextData.awardsDescriptions[g]);
+            awardsNames[i].AssignText(s_TextData.awardsNames[i]);
+            awardsDescriptions[i].AssignText(s_TextData.awardsDescriptions[i]);
         }
 
         gameObject.SetActive(true);

@@ -97,9 +97,9 @@ public class s_BuildButton: s_Button {
                     }
 
                     if (building.hideObjectsOnPreview != null) {
-                        for (int i = building.hideObjectsOnPreview.Length, g = 0; g < i; g++) {
-                            if (building.hideObjectsOnPreview[g] != null) {
-                                building.hideObjectsOnPreview[g].SetActive(false);
+                        for (int count = building.hideObjectsOnPreview.Length, i = 0; i < count; i++) {
+                            if (building.hideObjectsOnPreview[i] != null) {
+                                building.hideObjectsOnPreview[i].SetActive(false);
                             }
                         }
                     }
@@ -115,9 +115,9 @@ public class s_BuildButton: s_Button {
                         }
 
                         if (building.hideObjectsOnPreview != null) {
-                            for (int i = building.hideObjectsOnPreview.Length, g = 0; g < i; g++) {
-                                if (building.hideObjectsOnPreview[g] != null) {
-                                    building.hideObjectsOnPreview[g].SetActive(true);
+                            for (int count = building.hideObjectsOnPreview.Length, i = 0; i < count; i++) {
+                                if (building.hideObjectsOnPreview[i] != null) {
+                                    building.hideObjectsOnPreview[i].SetActive(true);
                                 }
                             }
                         }
@@ -170,10 +170,10 @@ public class s_BuildButton: s_Button {
                 // building screen, while this button hides its icon and price.
                 GameObject newObj = Instantiate(gameObject, transform.position, Quaternion.identity);
                 newObj.transform.parent = s_BuildingScreen.instance.transform;
-                s_BuildButton bButt = newObj.GetComponent<s_BuildButton>();
-                if (bButt != null) {
-                    bButt.enabled = false;
-                    bButt.animationDuringBuilding.Play();
+                s_BuildButton newButton = newObj.GetComponent<s_BuildButton>();
+                if (newButton != null) {
+                    newButton.enabled = false;
+                    newButton.animationDuringBuilding.Play();
                 }
                 iconObj.SetActive(false);
                 priceObj.SetActive(false);
@@ -186,11 +186,11 @@ public class s_BuildButton: s_Button {
     }
 
     public void StopAllFxs() {
-        ParticleSystem[] pss = transform.GetComponentsInChildren<ParticleSystem>();
-        if (pss != null) {
-            for (int i = pss.Length, g = 0; g < i; g++) {
-                if (pss[g] != null) {
-                    pss[g].Stop();
+        ParticleSystem[] particleSystems = transform.GetComponentsInChildren<ParticleSystem>();
+        if (particleSystems != null) {
+            for (int count = particleSystems.Length, i = 0; i < count; i++) {
+                if (particleSystems[i] != null) {
+                    particleSystems[i].Stop();
                 }
             }
         }

@@ -15,10 +15,10 @@ public class s_BuildGroup: MonoBehaviour
         // 99999 is returned when every button is completed or the list is empty.
         int value = 99999;
 
-        for (int i = buttons.Length, g = 0; g < i; g++) {
+        for (int count = buttons.Length, i = 0; i < count; i++) {
             // Null entries (killed buttons) are skipped, as in the other methods here.
-            if (buttons[g] != null && !buttons[g].completed) {
-                int cVal = buttons[g].price;
+            if (buttons[i] != null && !buttons[i].completed) {
+                int cVal = buttons[i].price;
                 if (cVal < value) {
                     value = cVal;
                 }
@@ -35,9 +35,9 @@ public class s_BuildGroup: MonoBehaviour
     {
         bool result = true;
 
-        for (int i = buttons.Length, g = 0; g < i; g++) {
-            if (buttons[g] != null) {
-                if (!buttons[g].completed) {
+        for (int count = buttons.Length, i = 0; i < count; i++) {
+            if (buttons[i] != null) {
+                if (!buttons[i].completed) {
                     result = false;
                     break;
                 }
